@@ -1,0 +1,87 @@
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+
+namespace EvlaVo.Cache
+{
+    public static class CacheManager
+    {
+        private static ConcurrentDictionary<CacheTabUnitHdr, List<CacheTabUnit>> ValTabs = new ConcurrentDictionary<CacheTabUnitHdr, List<CacheTabUnit>>();
+
+        /// <summary>
+        /// Stores or replaces the table list for an id and field tag.
+        /// </summary>
+        public static bool TryAddValTabs(ulong id, string Tag, List<CacheTabUnit> Tabs)
+        {
+            // An unknown or empty tag maps to field 0, so all unknown tags share one cache slot
+            // per id.
+            CacheTabUnitHdr special = new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag));
+            var cnt = Tabs.Count;
+            // Check and add are separate calls, so two threads adding the same key can interleave;
+            // the last TryAdd to succeed wins.
+            if (!ValTabs.ContainsKey(special))
+            {
+                ValTabs.TryAdd(special, Tabs);
+                return true;
+            }
+            else
+            {
+                // Replacing removes first and then adds, so a concurrent reader can briefly find
+                // no entry for this key.
+                var tmp = new List<CacheTabUnit>();
+                ValTabs.TryRemove(special, out tmp);
+                ValTabs.TryAdd(special, Tabs);
+            }
+            // Returns true only when the key was new; false means an existing table was replaced,
+            // not that the call failed.
+            return false;
+        }
+
+        public static bool TryAddValTabsZENDARIA(ulong id, List<CacheTabUnit> Tabs)
+        {
+            // Field 1 is the slot this class uses for its own tables, and it matches the
+            // "EATField" tag in FieldParser.
+            CacheTabUnitHdr special = new CacheTabUnitHdr(id, 1);
+            if (!ValTabs.ContainsKey(special))
+            {
+                ValTabs.TryAdd(special, Tabs);
+                return true;
+            }
+            else
+            {
+                var tmp = new List<CacheTabUnit>();
+                ValTabs.TryRemove(special, out tmp);
+                ValTabs.TryAdd(special, Tabs);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Returns null when nothing is cached, because TryGetValue overwrites the new list with
+        /// the default.
+        /// </summary>
+        public static List<CacheTabUnit> TryGetTabs(ulong id, string Tag)
+        {
+            var Out = new List<CacheTabUnit>();
+            ValTabs.TryGetValue(new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag)), out Out);
+
+            return Out;
+        }
+
+        public static List<CacheTabUnit> TryGetTabsZENDARIA(ulong id)
+        {
+            var Out = new List<CacheTabUnit>();
+            ValTabs.TryGetValue(new CacheTabUnitHdr(id, 1), out Out);
+            return Out;
+        }
+
+        public static bool CheckTabsInCacheZENDARIA(ulong id)
+        {
+            return ValTabs.ContainsKey(new CacheTabUnitHdr(id, 1));
+        }
+
+        public static bool CheckTabsInCache(ulong id, string Tag)
+        {
+            return ValTabs.ContainsKey(new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag)));
+        }
+    }
+}
