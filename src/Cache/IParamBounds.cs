@@ -47,9 +47,8 @@ namespace EvlaVo.Cache
             }
             else if (LowBound != null)
             {
-                // With only a lower bound, a value equal to it counts as below, whereas with both
-                // bounds set it counts as inside.
-                if (Val <= LowBound)
+                // A value equal to the lower bound counts as inside, as with both bounds set.
+                if (Val < LowBound)
                 {
                     return -1;
                 }

@@ -1,7 +1,8 @@
 namespace EvlaVo.Interface
 {
     /// <summary>
-    /// Names of keys read from configuration; the shown code does not read them.
+    /// Names of keys read from configuration; EAT_Converter.Init reads four of them through
+    /// KeysLocaleStorage.
     /// </summary>
     public interface IKeyProvider
     {

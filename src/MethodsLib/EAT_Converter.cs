@@ -69,7 +69,7 @@ namespace EvlaVo.MethodsLib
 
                 foreach (var l in cacheLocalization)
                 {
-                    var intiEx = Cache.LocaleInit(l, false);
+                    var intiEx = ECPLib.Common.Cache.LocaleInit(l, false);
                     if (intiEx != null)
                     {
                         // The first failing locale stops the loop, so later locales stay unloaded.
@@ -86,11 +86,13 @@ namespace EvlaVo.MethodsLib
         }
 
         /// <summary>
-        /// The returned exception is discarded, so a failed setup is silent here. With the default
-        /// empty keys, the check in Initialize fails.
+        /// Takes the keys of ParametricDataPocessing.KeyProvider. The returned exception is
+        /// discarded, so a failed setup is silent here. With the default empty keys, the check in
+        /// Initialize fails.
         /// </summary>
         public static void Init()
         {
+            KeysLocaleStorage.Init(ParametricDataPocessing.KeyProvider);
             Initialize(
                 keysUmkb:KeysLocaleStorage.Keys,
                 UMKBCoreUri:"https://cs.core-service.example/",

@@ -350,7 +350,7 @@ namespace EvlaVo.MethodsLib
 						if (ErrorMessage != "Ok")
 						{
 							EATFiledErorrrs.TryAdd(key, ErrorMessage);
-							ParamDataResults[it].StatusMessage = ErrorMessage;
+							ParamDataResults.FindAll(x => x.IdParam == key).ForEach(x => x.StatusMessage = ErrorMessage);
 						}
 						it++;
 					}
@@ -1091,7 +1091,7 @@ namespace EvlaVo.MethodsLib
 					if (VARIABLE.Lib1 != 912 &&
 						VARIABLE.Id1 != 141)
 					{
-						ColumnsHeaderGlobUid.TryAdd(VARIABLE.Column, (ulong)(VARIABLE.Id1 + VARIABLE.Lib1 * 10000));
+						ColumnsHeaderGlobUid.TryAdd(VARIABLE.Column, (ulong)(VARIABLE.Id1 * 10000 + VARIABLE.Lib1));
 					}
 					else
 					{
@@ -1228,9 +1228,10 @@ namespace EvlaVo.MethodsLib
 
                         IsValtabInDb = true;
 
-                        if (tabCS.FindAll(x => x.Field == "norm") != null && d.Count > 0)
+                        var norm = tabCS.FindAll(x => x.Field == "norm");
+                        if (norm.Count > 0)
 					    {
-							unit = d[0].Unit;
+							unit = norm[0].Unit;
 							MyMessage = "";
 						}
 					}
