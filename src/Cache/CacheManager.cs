@@ -16,11 +16,8 @@ namespace EvlaVo.Cache
             // per id.
             CacheTabUnitHdr special = new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag));
             var cnt = Tabs.Count;
-            // Check and add are separate calls, so two threads adding the same key can interleave;
-            // the last TryAdd to succeed wins.
-            if (!ValTabs.ContainsKey(special))
+            if (ValTabs.TryAdd(special, Tabs))
             {
-                ValTabs.TryAdd(special, Tabs);
                 return true;
             }
             else
@@ -29,7 +26,7 @@ namespace EvlaVo.Cache
                 // no entry for this key.
                 var tmp = new List<CacheTabUnit>();
                 ValTabs.TryRemove(special, out tmp);
-                ValTabs.TryAdd(special, Tabs);
+                ValTabs[special] = Tabs;
             }
             // Returns true only when the key was new; false means an existing table was replaced,
             // not that the call failed.
@@ -41,16 +38,15 @@ namespace EvlaVo.Cache
             // Field 1 is the slot this class uses for its own tables, and it matches the
             // "EATField" tag in FieldParser.
             CacheTabUnitHdr special = new CacheTabUnitHdr(id, 1);
-            if (!ValTabs.ContainsKey(special))
+            if (ValTabs.TryAdd(special, Tabs))
             {
-                ValTabs.TryAdd(special, Tabs);
                 return true;
             }
             else
             {
                 var tmp = new List<CacheTabUnit>();
                 ValTabs.TryRemove(special, out tmp);
-                ValTabs.TryAdd(special, Tabs);
+                ValTabs[special] = Tabs;
             }
             return false;
         }

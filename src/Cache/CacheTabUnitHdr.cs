@@ -25,9 +25,7 @@ namespace EvlaVo.Cache
         /// </summary>
         public CacheTabUnitHdr(ushort lib, uint id, ushort field)
         {
-            // The multiplication is done in uint before widening, so a large id can wrap before it
-            // is stored.
-            this._id = id * 10000 + lib;
+            this._id = (ulong)id * 10000 + lib;
             this._field = field;
         }
 

@@ -86,14 +86,13 @@ namespace EvlaVo.MethodsLib
         }
 
         /// <summary>
-        /// Takes the keys of ParametricDataPocessing.KeyProvider. The returned exception is
-        /// discarded, so a failed setup is silent here. With the default empty keys, the check in
-        /// Initialize fails.
+        /// Takes the keys of ParametricDataPocessing.KeyProvider and returns what Initialize returns.
+        /// With the default empty keys, the check in Initialize fails.
         /// </summary>
-        public static void Init()
+        public static Exception Init()
         {
             KeysLocaleStorage.Init(ParametricDataPocessing.KeyProvider);
-            Initialize(
+            return Initialize(
                 keysUmkb:KeysLocaleStorage.Keys,
                 UMKBCoreUri:"https://cs.core-service.example/",
                 cacheLocalization:KeysLocaleStorage.cacheLocalization

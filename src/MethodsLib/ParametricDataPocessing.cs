@@ -138,7 +138,7 @@ namespace EvlaVo.MethodsLib
                             foreach (var AnsRes in response_1RawOnly.Result.Result)
                             {
                                 var PDR = new ParamDataResult();
-                                if(AnsRes != null && AnsRes.Count > 0)
+                                if(AnsRes != null && AnsRes.Count > 1)
                                 {
 									// Only the second entry of each answer is read. Level 820
 									// gives the parameter id and name, 32 the numeric value and
@@ -165,7 +165,7 @@ namespace EvlaVo.MethodsLib
 								}
                                 else
                                 {
-                                    // -2 marks a text the core gave no answer for. The slot still
+                                    // -2 marks a text the core found nothing in. The slot still
                                     // gets a result, so positions stay aligned.
                                     PDR.status = -2;
                                 }
@@ -255,7 +255,7 @@ namespace EvlaVo.MethodsLib
 									// Value and unit are taken only when the paired answer at the
 									// same index has a second entry with meaning objects.
 									// Otherwise the result has just the name and id.
-									if (response_2Names.Result.Result[nameIter] != null && response_2Names.Result.Result[nameIter].Count > 0 && response_2Names.Result.Result[nameIter][1].MeaningObject != null)
+									if (response_2Names.Result.Result[nameIter] != null && response_2Names.Result.Result[nameIter].Count > 1 && response_2Names.Result.Result[nameIter][1].MeaningObject != null)
 										foreach (var Temp in response_2Names.Result.Result[nameIter][1].MeaningObject)
 										{
 											if (Temp.Level == 32)
@@ -451,7 +451,7 @@ namespace EvlaVo.MethodsLib
             /*обработка данных пришедших с ядра*/
 			if (response.Result != null && response.Result.Alert.Code=="200")
             {
-                var IsEmpty = response.Result.Result[0];
+                var IsEmpty = response.Result.Result.FirstOrDefault();
                 
                 int it = 0;
                 foreach (var Temp in response.Result.Result)
@@ -475,7 +475,7 @@ namespace EvlaVo.MethodsLib
 			if (response.Result != null && response.Result.Alert.Code == "200")
 			{
                 Responable = true;
-                var IsEmpty = response.Result.Result[0];
+                var IsEmpty = response.Result.Result.FirstOrDefault();
                 int it = 0;
                 foreach (var Temp in response.Result.Result)
                 {
@@ -891,7 +891,7 @@ namespace EvlaVo.MethodsLib
 						return 1;
 					}
 
-					if (Lb != null && Lb != null & PatsVal >= Lb && PatsVal <= Hb)
+					if (Lb != null && PatsVal >= Lb && (Hb == null || PatsVal <= Hb))
 					{
 						return 0;
 					}
@@ -989,8 +989,8 @@ namespace EvlaVo.MethodsLib
 					}
 					foreach (var VARIABLE in DefTableHeaders)
 					{
-						if (VARIABLE.Lib1 != 912 &&
-							VARIABLE.Id1 != 141)
+						if (!(VARIABLE.Lib1 == 912 &&
+							VARIABLE.Id1 == 141))
 						{
 							// Header uids use the same Id * 10000 + Lib packing as
 							// FirstStageCommon.
@@ -1055,13 +1055,13 @@ namespace EvlaVo.MethodsLib
 		{
 			// This overload builds its own container and writes to the ZENDARIA cache, which is what
 			// TryGetTabsZENDARIA and FinalStage read.
-			List<FieldsValue> DefNorm = ValuesList.FindAll(x => x.Field == "norm");
-			List<FieldsValue> DefScale = ValuesList.FindAll(x => x.Field == "scale");
+			List<FieldsValue> DefNorm = ValuesList?.FindAll(x => x.Field == "norm");
+			List<FieldsValue> DefScale = ValuesList?.FindAll(x => x.Field == "scale");
 			TabItemsContainer Aggregator = new TabItemsContainer()
 			{
 				mainKey = id
 			};
-			if (ValuesList.Count > 1 && DefNorm.Count == 0)
+			if (ValuesList?.Count > 1 && DefNorm.Count == 0)
 			{
 				int mainColumn = (-1);
 
@@ -1088,8 +1088,8 @@ namespace EvlaVo.MethodsLib
 				}
 				foreach (var VARIABLE in DefTableHeaders)
 				{
-					if (VARIABLE.Lib1 != 912 &&
-						VARIABLE.Id1 != 141)
+					if (!(VARIABLE.Lib1 == 912 &&
+						VARIABLE.Id1 == 141))
 					{
 						ColumnsHeaderGlobUid.TryAdd(VARIABLE.Column, (ulong)(VARIABLE.Id1 * 10000 + VARIABLE.Lib1));
 					}

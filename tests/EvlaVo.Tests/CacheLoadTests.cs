@@ -18,11 +18,17 @@ namespace EvlaVo.Tests
                     {"row": 0, "column": 0, "field": "table", "type": "range", "id1": 1, "lib1": 56, "value1": 1},
                     {"row": 0, "column": 1, "field": "table", "type": "range", "id1": 1, "lib1": 56, "value1": 2}]},
                   {"param": 920044, "cells": [
-                    {"row": 0, "column": 0, "field": "norm", "type": "range", "id1": 1, "lib1": 56, "value1": 120, "value2": 160}]}]}
+                    {"row": 0, "column": 0, "field": "norm", "type": "range", "id1": 1, "lib1": 56, "value1": 120, "value2": 160}]},
+                  {"param": 940044, "cells": [
+                    {"row": 0, "column": 0, "field": "table", "type": "header", "id1": 4, "lib1": 44},
+                    {"row": 0, "column": 1, "field": "table", "type": "header", "id1": 141, "lib1": 912},
+                    {"row": 1, "column": 0, "field": "table", "type": "range", "id1": 99, "lib1": 56, "value1": 18, "value2": 60},
+                    {"row": 1, "column": 1, "field": "table", "type": "range", "value1": 1, "value2": 10}]}]}
                 """);
             var results = new List<ParamDataResult>
             {
-                new ParamDataResult(), new ParamDataResult { IdParam = 910044 }, new ParamDataResult { IdParam = 920044 }
+                new ParamDataResult(), new ParamDataResult { IdParam = 910044 }, new ParamDataResult { IdParam = 920044 },
+                new ParamDataResult { IdParam = 940044 }
             };
 
             ParametricDataPocessing.AddParamDataToCache(results);
@@ -32,6 +38,11 @@ namespace EvlaVo.Tests
             Assert.Null(results[2].StatusMessage);
             var norm = Assert.Single(CacheManager.TryGetTabsZENDARIA(920044));
             Assert.Equal(("norm", 120d, 160d, 10056ul), (norm.Field, norm.LowBound, norm.HiBound, norm.Unit));
+            // Bounds in a unit the converter does not know stay as they are.
+            var row = CacheManager.TryGetTabsZENDARIA(940044).Find(x => x.Id == 940044);
+            Assert.Equal((1d, 10d, (ulong?)null), (row.LowBound, row.HiBound, row.Unit));
+            var age = row.Conditions[40044];
+            Assert.Equal((18d, 60d, 990056ul), (age.LowBound, age.HiBound, age.Unit));
         }
 
         [Fact]
@@ -65,6 +76,12 @@ namespace EvlaVo.Tests
             Assert.Equal(2, rows.Count);
             Assert.Equal((3.9, 5.5, 40056ul), (norm.LowBound, norm.HiBound, norm.Unit));
             Assert.Equal((1d, 30d, 40056ul), (scale.LowBound, scale.HiBound, scale.Unit));
+
+            ParametricDataPocessing.Init(new GivenCore { Values = new List<List<FieldsValue>>() });
+#pragma warning disable CS0618
+            ParametricDataPocessing.SecondStageCommon(new List<ParamDataResult> { new ParamDataResult { IdParam = 1000044 } });
+#pragma warning restore CS0618
+            Assert.False(CacheManager.CheckTabsInCacheZENDARIA(1000044));
         }
 
         [Fact]

@@ -83,6 +83,7 @@ namespace EvlaVo.Tests
 
             Assert.Equal(1, ParametricDataPocessing.CheckCTabBody(row, Store(5, 45)));
             Assert.Equal(0, ParametricDataPocessing.CheckCondition(cell, Store(5, 45)));
+            Assert.Equal(0, ParametricDataPocessing.CheckCTabBody(new CacheTabUnit { Id = Param, Field = "norm", Unit = Mmol, LowBound = 1 }, Store(5, 45)));
 
             row.Unit = Year;
             cell.Unit = Mmol;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using EvlaVo.MethodsLib;
+using UMKBCoreAPI.Models.Api.Responses.Anj;
+using UMKBCoreAPI.Models.Api.Responses.Pars;
 using Xunit;
 
 namespace EvlaVo.Tests
@@ -26,6 +28,21 @@ namespace EvlaVo.Tests
             Assert.Equal(0.13, results[2].Value, 9);
             Assert.Equal((short)-2, results[3].status);
             Assert.Equal((short)-4, results[4].status);
+
+            // A core whose answer holds only the text as a whole, with nothing found in it.
+            ParametricDataPocessing.Init(new GivenCore
+            {
+                Concepts = new List<List<FoundConcept>> { new List<FoundConcept> { new FoundConcept { Id = 2, Lib = 44, Name = "Glucose" } } },
+                Meanings = new List<List<MeaningFragment>> { new List<MeaningFragment> { new MeaningFragment { MeaningObject = new List<MeaningItem>() } } },
+            });
+            var wholeTextOnly = ParametricDataPocessing.FirstStageCommon(new List<ParamData>
+            {
+                new ParamData { Text = "unknown" },
+                new ParamData { NameParam = "Glucose", DetailParam = "high" },
+            });
+
+            Assert.Equal((short)-2, wholeTextOnly[0].status);
+            Assert.Equal((20044ul, "Glucose", 0d), (wholeTextOnly[1].IdParam, wholeTextOnly[1].NameParam, wholeTextOnly[1].Value));
         }
     }
 }

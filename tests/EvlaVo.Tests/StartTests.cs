@@ -54,11 +54,11 @@ namespace EvlaVo.Tests
         {
             CoreApi.UmkbApi = null;
             ParametricDataPocessing.KeyProvider = new HCKeyProvider();
-            EAT_Converter.Init();
+            Assert.NotNull(EAT_Converter.Init());
             Assert.Null(CoreApi.UmkbApi);
 
             ParametricDataPocessing.KeyProvider = new HCKeyProvider("semantic", "concept", "auth", "parsing", "value", "between", "description", "names");
-            EAT_Converter.Init();
+            Assert.Null(EAT_Converter.Init());
             var keys = Assert.IsType<UmkbApiWeb>(CoreApi.UmkbApi).Keys;
             Assert.Equal(("semantic", "names", "value", "concept"),
                 (keys.Umkb.GetSemantic, keys.Umkb.GetName, keys.Umkb.GetValue, keys.Anj.SearchConceptList));

@@ -104,8 +104,8 @@ namespace EvlaVo.Cache.Models
             {
                 case "range":
                     int InfoId = 0;
-                    // Throws if Id1 has no value.
-                    InfoId = (int)FV.Id1.Value;
+                    if (FV.Id1.HasValue)
+                        InfoId = (int)FV.Id1.Value;
                     CU.LowBound = FV.Value1;
                     CU.HiBound = FV.Value2;
                     // Converting 1 is used only to find the primary unit id; without one, the
@@ -129,9 +129,8 @@ namespace EvlaVo.Cache.Models
                         // the other packed ids.
                         CU.Unit = (ulong)(FV.Lib1 + (InfoId * 10000));
                     }
-                    // The indexer throws if the column was never registered in ColumnsData, unlike
-                    // the TryGetValue call above.
-                    CU.Concept = ColumnsData[(int)FV.Column];
+                    // A column never registered in ColumnsData gives concept 0.
+                    CU.Concept = value;
                     CU.Id = FV.MasterId * 10000 + FV.Lib;
                     break;
                 case "concept":
@@ -168,13 +167,12 @@ namespace EvlaVo.Cache.Models
                     {
                         if (FV.Value1.HasValue)
                         {
-                            // Unlike the main column, a failed conversion stores null here instead
-                            // of keeping the raw value.
-                            UB.LowBound = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString()).value;
+                            // As in the main column, a failed conversion keeps the raw value.
+                            UB.LowBound = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString()).value ?? FV.Value1;
                         }
                         if (FV.Value2.HasValue)
                         {
-                            UB.HiBound = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString()).value;
+                            UB.HiBound = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString()).value ?? FV.Value2;
                         }
                         UB.Unit = Key;
                         UB.Id = value;
