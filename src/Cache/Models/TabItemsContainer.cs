@@ -23,7 +23,7 @@ namespace EvlaVo.Cache.Models
         /// Returns the unit for the row of FV, creating and registering it on first use so later
         /// cells fill the same object.
         /// </summary>
-        internal CacheTabUnit GetCurrentShit(FieldsValue FV)
+        internal CacheTabUnit GetRowUnit(FieldsValue FV)
         {
             if (CacheItems.TryGetValue((int)FV.Row, out var Out))
             {
@@ -42,9 +42,7 @@ namespace EvlaVo.Cache.Models
         /// </summary>
         public (ulong, List<CacheTabUnit>) ToCacheStructure()
         {
-            var cnt = CacheItems.Count;
             var Out = new List<CacheTabUnit>();
-            var key = mainKey;
             // CacheItems is set when the container is created, so the branch that returns key 0
             // does not run while the field still holds that list.
             if (CacheItems != null)
@@ -53,7 +51,7 @@ namespace EvlaVo.Cache.Models
                 {
                     Out.Add(item.Value);
                 }
-                return (key, Out);
+                return (mainKey, Out);
             }
             else
             {
@@ -68,7 +66,7 @@ namespace EvlaVo.Cache.Models
         /// </summary>
         public void AddItem(int MainColumn, UInt16 Mode, FieldsValue FV)
         {
-            var current = GetCurrentShit(FV);
+            var current = GetRowUnit(FV);
             switch (Mode)
             {
                 case 1:
@@ -110,20 +108,20 @@ namespace EvlaVo.Cache.Models
                     CU.HiBound = FV.Value2;
                     // Converting 1 is used only to find the primary unit id; without one, the
                     // bounds stay in their raw units and Unit stays unset.
-                    var Top = Converter.ToPrimary(1, FV.Id1.ToString());
-                    if (!string.IsNullOrEmpty(Top.id) && int.TryParse(Top.id, out InfoId))
+                    var PrimaryUnit = Converter.ToPrimary(1, FV.Id1.ToString());
+                    if (!string.IsNullOrEmpty(PrimaryUnit.id) && int.TryParse(PrimaryUnit.id, out InfoId))
                     {
                         if (FV.Value1.HasValue)
                         {
-                            var topom = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString());
-                            if (topom.id != null)
-                                CU.LowBound = topom.value;
+                            var Primary = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString());
+                            if (Primary.id != null)
+                                CU.LowBound = Primary.value;
                         }
                         if (FV.Value2.HasValue)
                         {
-                            var topom = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString());
-                            if (topom.id != null)
-                                CU.HiBound = topom.value;
+                            var Primary = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString());
+                            if (Primary.id != null)
+                                CU.HiBound = Primary.value;
                         }
                         // The unit is packed as primary unit id * 10000 + lib, the same layout as
                         // the other packed ids.
@@ -145,8 +143,8 @@ namespace EvlaVo.Cache.Models
             // converter finds one.
             var Key = (ulong)(FV.Lib1 + FV.Id1 * 10000);
             ulong NewId;
-            var topom = Converter.ToPrimary(1, FV.Id1.ToString());
-            if (!string.IsNullOrEmpty(topom.id) && ulong.TryParse(topom.id, out NewId))
+            var PrimaryUnit = Converter.ToPrimary(1, FV.Id1.ToString());
+            if (!string.IsNullOrEmpty(PrimaryUnit.id) && ulong.TryParse(PrimaryUnit.id, out NewId))
             {
                 Key = (ulong)(FV.Lib1 + NewId * 10000);
             }
@@ -218,20 +216,20 @@ namespace EvlaVo.Cache.Models
                 int InfoId = 0;
                 if (FV.Id1.HasValue)
                     InfoId = (int)FV.Id1.Value;
-                var Top = Converter.ToPrimary(1, FV.Id1.ToString());
-                    if (!string.IsNullOrEmpty(Top.id) && int.TryParse(Top.id, out InfoId))
+                var PrimaryUnit = Converter.ToPrimary(1, FV.Id1.ToString());
+                    if (!string.IsNullOrEmpty(PrimaryUnit.id) && int.TryParse(PrimaryUnit.id, out InfoId))
                     {
                         if (FV.Value1.HasValue)
                         {
-                            var topom = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString());
-                            if (topom.value.HasValue)
-                                CU.LowBound = topom.value;
+                            var Primary = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString());
+                            if (Primary.value.HasValue)
+                                CU.LowBound = Primary.value;
                         }
                         if (FV.Value2.HasValue)
                         {
-                            var topom = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString());
-                            if (topom.value.HasValue)
-                                CU.HiBound = topom.value;
+                            var Primary = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString());
+                            if (Primary.value.HasValue)
+                                CU.HiBound = Primary.value;
                         }
                         CU.Concept = FV.MasterId * 10000 + FV.Lib;
                         CU.Field = FV.Field;
@@ -252,20 +250,20 @@ namespace EvlaVo.Cache.Models
                 int InfoId = 0;
                 if (FV.Id1.HasValue)
                     InfoId = (int)FV.Id1.Value;
-                var Top = Converter.ToPrimary(1, FV.Id1.ToString());
-                if (!string.IsNullOrEmpty(Top.id) && int.TryParse(Top.id, out InfoId))
+                var PrimaryUnit = Converter.ToPrimary(1, FV.Id1.ToString());
+                if (!string.IsNullOrEmpty(PrimaryUnit.id) && int.TryParse(PrimaryUnit.id, out InfoId))
                 {
                     if (FV.Value1.HasValue)
                     {
-                        var topom = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString());
-                        if (topom.value.HasValue)
-                            CU.LowBound = topom.value;
+                        var Primary = Converter.ToPrimary(FV.Value1.Value, FV.Id1.ToString());
+                        if (Primary.value.HasValue)
+                            CU.LowBound = Primary.value;
                     }
                     if (FV.Value2.HasValue)
                     {
-                        var topom = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString());
-                        if (topom.value.HasValue)
-                            CU.HiBound = topom.value;
+                        var Primary = Converter.ToPrimary(FV.Value2.Value, FV.Id1.ToString());
+                        if (Primary.value.HasValue)
+                            CU.HiBound = Primary.value;
                     }
                     CU.Concept = FV.MasterId * 10000 + FV.Lib;
                     CU.Field = FV.Field;
