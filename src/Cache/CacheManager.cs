@@ -14,9 +14,8 @@ namespace EvlaVo.Cache
         {
             // An unknown or empty tag maps to field 0, so all unknown tags share one cache slot
             // per id.
-            CacheTabUnitHdr special = new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag));
-            var cnt = Tabs.Count;
-            if (ValTabs.TryAdd(special, Tabs))
+            CacheTabUnitHdr key = new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag));
+            if (ValTabs.TryAdd(key, Tabs))
             {
                 return true;
             }
@@ -24,9 +23,8 @@ namespace EvlaVo.Cache
             {
                 // Replacing removes first and then adds, so a concurrent reader can briefly find
                 // no entry for this key.
-                var tmp = new List<CacheTabUnit>();
-                ValTabs.TryRemove(special, out tmp);
-                ValTabs[special] = Tabs;
+                ValTabs.TryRemove(key, out _);
+                ValTabs[key] = Tabs;
             }
             // Returns true only when the key was new; false means an existing table was replaced,
             // not that the call failed.
@@ -37,36 +35,32 @@ namespace EvlaVo.Cache
         {
             // Field 1 is the slot this class uses for its own tables, and it matches the
             // "EATField" tag in FieldParser.
-            CacheTabUnitHdr special = new CacheTabUnitHdr(id, 1);
-            if (ValTabs.TryAdd(special, Tabs))
+            CacheTabUnitHdr key = new CacheTabUnitHdr(id, 1);
+            if (ValTabs.TryAdd(key, Tabs))
             {
                 return true;
             }
             else
             {
-                var tmp = new List<CacheTabUnit>();
-                ValTabs.TryRemove(special, out tmp);
-                ValTabs[special] = Tabs;
+                ValTabs.TryRemove(key, out _);
+                ValTabs[key] = Tabs;
             }
             return false;
         }
 
         /// <summary>
-        /// Returns null when nothing is cached, because TryGetValue overwrites the new list with
-        /// the default.
+        /// Returns null when nothing is cached.
         /// </summary>
         public static List<CacheTabUnit> TryGetTabs(ulong id, string Tag)
         {
-            var Out = new List<CacheTabUnit>();
-            ValTabs.TryGetValue(new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag)), out Out);
+            ValTabs.TryGetValue(new CacheTabUnitHdr(id, FieldParser.TryGetNumeric(Tag)), out var Out);
 
             return Out;
         }
 
         public static List<CacheTabUnit> TryGetTabsZENDARIA(ulong id)
         {
-            var Out = new List<CacheTabUnit>();
-            ValTabs.TryGetValue(new CacheTabUnitHdr(id, 1), out Out);
+            ValTabs.TryGetValue(new CacheTabUnitHdr(id, 1), out var Out);
             return Out;
         }
 
