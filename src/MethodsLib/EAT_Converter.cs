@@ -69,11 +69,11 @@ namespace EvlaVo.MethodsLib
 
                 foreach (var l in cacheLocalization)
                 {
-                    var intiEx = ECPLib.Common.Cache.LocaleInit(l, false);
-                    if (intiEx != null)
+                    var initEx = ECPLib.Common.Cache.LocaleInit(l, false);
+                    if (initEx != null)
                     {
                         // The first failing locale stops the loop, so later locales stay unloaded.
-                        throw intiEx;
+                        throw initEx;
                     }
                 }
 

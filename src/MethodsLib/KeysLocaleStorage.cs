@@ -48,19 +48,19 @@ namespace EvlaVo.MethodsLib
 
         }
 
-        public static void Init(IKeyProvider KeyS)
+        public static void Init(IKeyProvider Provider)
         {
             // Only four provider keys are copied; AuthKey, ParsingKey, BetweenKey and
             // DescriptionKey are not used here. A null provider throws.
             Keys.Umkb=new KeysUmkb()
             {
-                GetSemantic=KeyS.SemanticKey,
-                GetName=KeyS.NamesKey,
-                GetValue=KeyS.TableValueKey
+                GetSemantic=Provider.SemanticKey,
+                GetName=Provider.NamesKey,
+                GetValue=Provider.TableValueKey
             };
             Keys.Anj=new KeysAnj()
             {
-                SearchConceptList=KeyS.ConceptKey
+                SearchConceptList=Provider.ConceptKey
             };
         }
     }
