@@ -64,7 +64,6 @@ namespace EvlaVo.MethodsLib
             var NameIndexList = new List<int>();
             var Names = new List<string>();
 
-            var ValuenameIndexList = new List<int>();
             var Valuenames = new List<string>();
 
             var IndexesRawOnly = new List<int>();
@@ -98,11 +97,10 @@ namespace EvlaVo.MethodsLib
                         else if(!string.IsNullOrEmpty(paramData.NameParam))
                         {
                             // With a detail present, the name is sent for concept search and the
-                            // detail for value/unit extraction. Both lists get the same index, so
-                            // the two answers are paired by position.
+                            // detail for value/unit extraction. Both texts take the same position
+                            // in their lists, so the two answers are paired by position.
                             if (paramData.DetailParam != null)
                             {
-                                ValuenameIndexList.Add(itter);
                                 Valuenames.Add(paramData.NameParam);
 
                                 NameIndexList.Add(itter);
@@ -298,13 +296,10 @@ namespace EvlaVo.MethodsLib
 		public static List<ParamDataResult> AddParamDataToCache(List<ParamDataResult> ParamDataResults)
         {
 			var DataKeys = new List<ulong>();
-			var ResultList = new List<ParamDataResult>();
-			var EATFiledErorrrs = new Dictionary<ulong, string>();
 			if (ParamDataResults != null)
             {
 				foreach (var PDR in ParamDataResults)
 				{
-					var key = PDR.IdParam;
 					// Ids that are already cached, and zero ids, are not requested again. The
 					// request therefore holds only the misses.
 					if (!CacheManager.CheckTabsInCacheZENDARIA(PDR.IdParam))
@@ -349,7 +344,6 @@ namespace EvlaVo.MethodsLib
 						CacheManager.TryAddValTabs(key, EATFieldCacheTypes.EATField.ToString(), cach);
 						if (ErrorMessage != "Ok")
 						{
-							EATFiledErorrrs.TryAdd(key, ErrorMessage);
 							ParamDataResults.FindAll(x => x.IdParam == key).ForEach(x => x.StatusMessage = ErrorMessage);
 						}
 						it++;
@@ -362,14 +356,11 @@ namespace EvlaVo.MethodsLib
 
         public static List<ParamDataResult> TryAddParamDataToCache(List<ParamDataResult> ParamDataResults)
         {
-			var NullParamId = new Dictionary<int, ulong>();
 			var DataKeys = new List<ulong>();
-			var EATFiledErorrrs = new Dictionary<ulong, string>();
 			if (ParamDataResults != null)
 			{
 				foreach (var PDR in ParamDataResults)
 				{
-					var key = PDR.IdParam;
 					// Unlike AddParamDataToCache, every id is requested, including zeros and ids
 					// already cached.
 					DataKeys.Add(PDR.IdParam);
@@ -413,7 +404,6 @@ namespace EvlaVo.MethodsLib
 						CacheManager.TryAddValTabs(key, EATFieldCacheTypes.EATField.ToString(), cach);
 						if (ErrorMessage != "Ok")
 						{
-							EATFiledErorrrs.TryAdd(key, ErrorMessage);
 							ParamDataResults[it].StatusMessage = ErrorMessage;
 						}
 
@@ -438,7 +428,6 @@ namespace EvlaVo.MethodsLib
             {
                 foreach (var PDR in ParamDataResults)
                 {
-                    var key = PDR.IdParam;
 					LongIds.Add(PDR.IdParam);
 				}
             }
@@ -451,8 +440,6 @@ namespace EvlaVo.MethodsLib
             /*обработка данных пришедших с ядра*/
 			if (response.Result != null && response.Result.Alert.Code=="200")
             {
-                var IsEmpty = response.Result.Result.FirstOrDefault();
-                
                 int it = 0;
                 foreach (var Temp in response.Result.Result)
                 {
@@ -475,7 +462,6 @@ namespace EvlaVo.MethodsLib
 			if (response.Result != null && response.Result.Alert.Code == "200")
 			{
                 Responable = true;
-                var IsEmpty = response.Result.Result.FirstOrDefault();
                 int it = 0;
                 foreach (var Temp in response.Result.Result)
                 {
@@ -513,7 +499,6 @@ namespace EvlaVo.MethodsLib
                 }
 			}
 			var PatsResultWayMap = new Dictionary<ulong, int>();
-            var PatsFindActual = new List<ulong>();
             foreach (var VARIABLE in PatsParametricData)
 			{
 				int Way = 0;
@@ -971,7 +956,6 @@ namespace EvlaVo.MethodsLib
 
 					/*// для отбора колонок ед измерения и типов строк*/
 					var DefTableHeaders = ValuesList.FindAll(x => x.Type == "header");
-					var DefTableFieldsEmpty = ValuesList.FindAll(x => x.Field == "");
 					// The header with Lib1 912 and Id1 141 is treated as the main column. It is
 					// used only when exactly one such header exists, and otherwise mainColumn
 					// stays -1.
@@ -1067,11 +1051,7 @@ namespace EvlaVo.MethodsLib
 
 				/*// для отбора колонок ед измерения и типов строк*/
 				var DefTableHeaders = ValuesList.FindAll(x => x.Field == "table" && x.Type == "header");
-				var DefTableFieldsEmpty = ValuesList.FindAll(x => x.Field == "");
-				var DefTableHeaderAboutUnit = DefTableHeaders.FindAll(x => x.Lib1 == 912 &&
-				x.Id1 == 141);
 
-				Dictionary<int, CacheTabUnit> cacheMap = new Dictionary<int, CacheTabUnit>();
 				Dictionary<int, Dictionary<int, (ulong, int, double, double, ulong)>> setTabData = new Dictionary<int, Dictionary<int, (ulong,int,double, double, ulong)>>();
 				Dictionary<int, ulong> ColumnsHeaderGlobUid = new Dictionary<int, ulong>();
 
