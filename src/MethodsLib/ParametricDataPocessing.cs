@@ -61,8 +61,8 @@ namespace EvlaVo.MethodsLib
             var IndexesOnlyUID = new List<int>();
             var UidOnly = new List<string>();
 
-            var NameIndexList = new List<int>();
-            var Names = new List<string>();
+            var DetailIndexList = new List<int>();
+            var Details = new List<string>();
 
             var Valuenames = new List<string>();
 
@@ -103,8 +103,8 @@ namespace EvlaVo.MethodsLib
                             {
                                 Valuenames.Add(paramData.NameParam);
 
-                                NameIndexList.Add(itter);
-                                Names.Add(paramData.DetailParam);
+                                DetailIndexList.Add(itter);
+                                Details.Add(paramData.DetailParam);
 
                             }
                             else
@@ -194,17 +194,17 @@ namespace EvlaVo.MethodsLib
 					{
 
 						var uidIter = 0;
-						foreach (var Answerss in response_2UidOnly.Result.Result)
+						foreach (var Answers in response_2UidOnly.Result.Result)
 						{
-							if (Answerss != null && Answerss.Count > 0)
+							if (Answers != null && Answers.Count > 0)
 							{
 								// The global id packs the concept id and its library as Id * 10000
 								// + Lib. For example, Id 123 in lib 44 gives 1230044, and
 								// CheckParametricData recovers the lib with id % 10000.
 								MyParamData[IndexesOnlyUID[uidIter]] = new ParamDataResult()
 								{
-									NameParam = Answerss[0].Name,
-									IdParam = Answerss[0].Id * 10000 + Answerss[0].Lib
+									NameParam = Answers[0].Name,
+									IdParam = Answers[0].Id * 10000 + Answers[0].Lib
 								};
 							}
 							else
@@ -222,9 +222,9 @@ namespace EvlaVo.MethodsLib
 					}
 				}
                 /*вызов метода получения анализов из значений которые содержат в себе описание значения*/
-                if (Names.Count > 0)
+                if (Details.Count > 0)
                 {
-                    var response_1Names = DP.SearchConceptListAsync(new RequestApiSearchConceptList()
+                    var response_1Details = DP.SearchConceptListAsync(new RequestApiSearchConceptList()
                     {
                         Chain = 2,
                         Deep = 2,
@@ -236,41 +236,41 @@ namespace EvlaVo.MethodsLib
                     });
 					// Both requests are started before either is awaited, so the two core calls
 					// run concurrently.
-					var response_2Names = DP.MeaningObjectsAsync(new RequestApiMeaningObjects() { Texts = Names, Method = 500 });
-					response_2Names.Wait();
-					response_1Names.Wait();
-					if (response_1Names.Result.Alert.Code == "200" && response_2Names.Result != null)
+					var response_2Details = DP.MeaningObjectsAsync(new RequestApiMeaningObjects() { Texts = Details, Method = 500 });
+					response_2Details.Wait();
+					response_1Details.Wait();
+					if (response_1Details.Result.Alert.Code == "200" && response_2Details.Result != null)
                     {
-						int nameIter = 0;
-						foreach (var Answerss in response_1Names.Result.Result)
+						int detailIter = 0;
+						foreach (var Answers in response_1Details.Result.Result)
 						{
-							ParamDataResult date = new ParamDataResult();
-							if (Answerss != null && Answerss.Count > 0)
+							ParamDataResult PDR = new ParamDataResult();
+							if (Answers != null && Answers.Count > 0)
 							{
 								{
-									date.NameParam = Answerss[0].Name;
-									date.IdParam = Answerss[0].Id * 10000 + Answerss[0].Lib;
+									PDR.NameParam = Answers[0].Name;
+									PDR.IdParam = Answers[0].Id * 10000 + Answers[0].Lib;
 									// Value and unit are taken only when the paired answer at the
 									// same index has a second entry with meaning objects.
 									// Otherwise the result has just the name and id.
-									if (response_2Names.Result.Result[nameIter] != null && response_2Names.Result.Result[nameIter].Count > 1 && response_2Names.Result.Result[nameIter][1].MeaningObject != null)
-										foreach (var Temp in response_2Names.Result.Result[nameIter][1].MeaningObject)
+									if (response_2Details.Result.Result[detailIter] != null && response_2Details.Result.Result[detailIter].Count > 1 && response_2Details.Result.Result[detailIter][1].MeaningObject != null)
+										foreach (var Temp in response_2Details.Result.Result[detailIter][1].MeaningObject)
 										{
 											if (Temp.Level == 32)
 											{
 												if (double.TryParse(Temp.Val, out double value))
-													date.Value = value;
+													PDR.Value = value;
 											}
 											if (Temp.Level == 190)
 											{
-												date.IdUnit = IdConverter.BigToLongUid(Temp.Id);
+												PDR.IdUnit = IdConverter.BigToLongUid(Temp.Id);
 											}
 										}
 								}
 							}
 							
-							MyParamData[NameIndexList[nameIter]] = date;
-							nameIter++;
+							MyParamData[DetailIndexList[detailIter]] = PDR;
+							detailIter++;
 						}
 
 					}
@@ -452,7 +452,7 @@ namespace EvlaVo.MethodsLib
 
         internal static bool GetValtabDataFromCore(List<ulong> LongIds)
         {
-            var Responable = false;
+            var Responded = false;
 			var response = DP.GetValueAsync(new RequestApiGetValue()
 			{
 				LongIds = LongIds
@@ -461,7 +461,7 @@ namespace EvlaVo.MethodsLib
 			/*обработка данных пришедших с ядра*/
 			if (response.Result != null && response.Result.Alert.Code == "200")
 			{
-                Responable = true;
+                Responded = true;
                 int it = 0;
                 foreach (var Temp in response.Result.Result)
                 {
@@ -469,7 +469,7 @@ namespace EvlaVo.MethodsLib
 					it++;
 				}
 			}
-            return Responable;
+            return Responded;
 		}
 
 
@@ -502,12 +502,12 @@ namespace EvlaVo.MethodsLib
             foreach (var VARIABLE in PatsParametricData)
 			{
 				int Way = 0;
-				var GetCasheTabs = CacheManager.TryGetTabsZENDARIA(VARIABLE.Key);
-				if(GetCasheTabs != null && GetCasheTabs.Count>0)
+				var CachedTabs = CacheManager.TryGetTabsZENDARIA(VARIABLE.Key);
+				if(CachedTabs != null && CachedTabs.Count>0)
                 {
 					// A table with norm rows is rated by its single norm row. Only tables without
 					// a norm row go through the conditional row matching.
-					var Normal = GetCasheTabs.FindAll(x => x.Field == "norm");
+					var Normal = CachedTabs.FindAll(x => x.Field == "norm");
 					if (Normal.Count > 0)
                     {
                         Way = CheckNormalRow(VARIABLE.Key, PatsParametricData, Normal, true);
@@ -515,7 +515,7 @@ namespace EvlaVo.MethodsLib
 					}
                     else
                     {
-						var bucket =  CheckAllConditionsInRow(PatsParametricData, GetCasheTabs, CurrentSymptoms,true);
+						var bucket =  CheckAllConditionsInRow(PatsParametricData, CachedTabs, CurrentSymptoms,true);
 						
                         // A table where no row fully matches adds nothing to the map, so that
                         // parameter keeps no status.
@@ -716,9 +716,9 @@ namespace EvlaVo.MethodsLib
 							PatsResWay = Cond.Value.Check(null, null, PatsOtherSymptoms[Cond.Key].Id);
 							if (PatsResWay == null)
 							{
-								foreach(var Detaill in  PatsOtherSymptoms[Cond.Key].Details)
+								foreach(var Detail in  PatsOtherSymptoms[Cond.Key].Details)
 								{
-									var PatsResWay2 = Cond.Value.Check(null, null, Detaill);
+									var PatsResWay2 = Cond.Value.Check(null, null, Detail);
 									if (PatsResWay2 == 0)
 									{
 										PatsResWay = PatsResWay2;
