@@ -489,20 +489,20 @@ namespace EvlaVo.MethodsLib
 		public static Dictionary<ulong, ParamDataResult> FinalStage(List<ParamDataResult> MyParamDataResults, ConcurrentDictionary<ulong, Symptom> CurrentSymptoms)
 		{
 			var PatsParametricData = new Dictionary<ulong, ParamDataResult>();
-			foreach(var VARIABLE in MyParamDataResults)
+			foreach(var Result in MyParamDataResults)
 			{
 				// Results are keyed by parameter id. The first result for an id wins, and zero ids
 				// are dropped.
-				if(!PatsParametricData.ContainsKey(VARIABLE.IdParam) && VARIABLE.IdParam != 0)
+				if(!PatsParametricData.ContainsKey(Result.IdParam) && Result.IdParam != 0)
 				{
-                    PatsParametricData.Add(VARIABLE.IdParam, VARIABLE);
+                    PatsParametricData.Add(Result.IdParam, Result);
                 }
 			}
 			var PatsResultWayMap = new Dictionary<ulong, int>();
-            foreach (var VARIABLE in PatsParametricData)
+            foreach (var Param in PatsParametricData)
 			{
 				int Way = 0;
-				var CachedTabs = CacheManager.TryGetTabsZENDARIA(VARIABLE.Key);
+				var CachedTabs = CacheManager.TryGetTabsZENDARIA(Param.Key);
 				if(CachedTabs != null && CachedTabs.Count>0)
                 {
 					// A table with norm rows is rated by its single norm row. Only tables without
@@ -510,8 +510,8 @@ namespace EvlaVo.MethodsLib
 					var Normal = CachedTabs.FindAll(x => x.Field == "norm");
 					if (Normal.Count > 0)
                     {
-                        Way = CheckNormalRow(VARIABLE.Key, PatsParametricData, Normal, true);
-						PatsResultWayMap.Add(VARIABLE.Key, Way);
+                        Way = CheckNormalRow(Param.Key, PatsParametricData, Normal, true);
+						PatsResultWayMap.Add(Param.Key, Way);
 					}
                     else
                     {
@@ -521,7 +521,7 @@ namespace EvlaVo.MethodsLib
                         // parameter keeps no status.
                         if (bucket.Item1.HasValue)
 						{
-							PatsResultWayMap.Add(VARIABLE.Key, bucket.Item1.Value);
+							PatsResultWayMap.Add(Param.Key, bucket.Item1.Value);
                         }
 						
 					}
@@ -531,20 +531,20 @@ namespace EvlaVo.MethodsLib
 			if (PatsResultWayMap.Count > 0)
             {
 				var betweenPairs = new List<BetweenPairs>();
-				foreach (var VARIABLE in PatsResultWayMap)
+				foreach (var Way in PatsResultWayMap)
 				{
-					if(PatsParametricData.ContainsKey(VARIABLE.Key))
-						PatsParametricData[VARIABLE.Key].StatusResuilt = VARIABLE.Value;
+					if(PatsParametricData.ContainsKey(Way.Key))
+						PatsParametricData[Way.Key].StatusResuilt = Way.Value;
 					// Only -1 and 1 produce graph pairs, against the Decrement and Increment
 					// constant lists. The codes 0 and -2 still set StatusResuilt but get no
 					// outcome.
-					switch (VARIABLE.Value)
+					switch (Way.Value)
 					{
 						case -1:
 							foreach (var item in PairsConsts.Decrement)
 							{
 								betweenPairs.Add(new BetweenPairs() { 
-									IdA = VARIABLE.Key.ToString(),
+									IdA = Way.Key.ToString(),
 									IdB=item.ToString(),
 								});
 							}
@@ -554,7 +554,7 @@ namespace EvlaVo.MethodsLib
 							{
 								betweenPairs.Add(new BetweenPairs()
 								{
-									IdA = VARIABLE.Key.ToString(),
+									IdA = Way.Key.ToString(),
 									IdB = item.ToString(),
 								});
 							}
@@ -695,11 +695,11 @@ namespace EvlaVo.MethodsLib
 			int?[] pr = new int?[TC.Count];
 			List<(int, bool, int, int?)> CondAndMinusRes = new List<(int, bool, int, int?)>();
 			var PatsI = 0;
-			foreach (var VARIABLE in TC)
+			foreach (var Row in TC)
 			{
 				var FalCond = false;
 				int KolCond = 0;
-				foreach (var Cond in VARIABLE.Conditions)
+				foreach (var Cond in Row.Conditions)
 				{
 					int? PatsResWay = null;
 
@@ -758,9 +758,9 @@ namespace EvlaVo.MethodsLib
 					}
 				}
 				int? PatsResWay1 = null;
-				if (!FalCond && ParamDataStore.ContainsKey(VARIABLE.Id))
+				if (!FalCond && ParamDataStore.ContainsKey(Row.Id))
 				{
-					PatsResWay1 = VARIABLE.Check(ParamDataStore[VARIABLE.Id].Value, ParamDataStore[VARIABLE.Id].IdUnit, ParamDataStore[VARIABLE.Id].IdParam);
+					PatsResWay1 = Row.Check(ParamDataStore[Row.Id].Value, ParamDataStore[Row.Id].IdUnit, ParamDataStore[Row.Id].IdParam);
 					
 				}
 
@@ -768,7 +768,7 @@ namespace EvlaVo.MethodsLib
 				pr[PatsI] = PatsResWay1;
 				if (!FalCond && PatsResWay1 != null)
 				{
-					CondAndMinusRes.Add((VARIABLE.Conditions.Count, !FalCond, PatsI, PatsResWay1));
+					CondAndMinusRes.Add((Row.Conditions.Count, !FalCond, PatsI, PatsResWay1));
 				}
 
 
@@ -798,9 +798,9 @@ namespace EvlaVo.MethodsLib
 			bool ФлагПерваяКолонкаЕсть = true;
 			int СчётчикНесовпадений = 0;
 
-			foreach (var VARIABLE in TC)
+			foreach (var Row in TC)
 			{
-				foreach (var SV in VARIABLE.Conditions)
+				foreach (var SV in Row.Conditions)
 				{
 					int checkCondition = CheckCondition(SV.Value, PDD);
 					if (checkCondition != 0)
@@ -971,18 +971,18 @@ namespace EvlaVo.MethodsLib
 						Aggregator.ColumnsData = ColumnsHeaderGlobUid;
 
 					}
-					foreach (var VARIABLE in DefTableHeaders)
+					foreach (var Header in DefTableHeaders)
 					{
-						if (!(VARIABLE.Lib1 == 912 &&
-							VARIABLE.Id1 == 141))
+						if (!(Header.Lib1 == 912 &&
+							Header.Id1 == 141))
 						{
 							// Header uids use the same Id * 10000 + Lib packing as
 							// FirstStageCommon.
-							ColumnsHeaderGlobUid.TryAdd(VARIABLE.Column, (ulong)(VARIABLE.Id1 * 10000 + VARIABLE.Lib1));
+							ColumnsHeaderGlobUid.TryAdd(Header.Column, (ulong)(Header.Id1 * 10000 + Header.Lib1));
 						}
 						else
 						{
-							ColumnsHeaderGlobUid.TryAdd(VARIABLE.Column, 0);
+							ColumnsHeaderGlobUid.TryAdd(Header.Column, 0);
 						}
 					}
 
@@ -990,21 +990,21 @@ namespace EvlaVo.MethodsLib
 
 					if (ColumnsHeaderGlobUid.Count() > 0)
 					{
-						foreach (var VARIABLE in ValuesList)
+						foreach (var Cell in ValuesList)
 						{
-							if (VARIABLE.Field != "header")
+							if (Cell.Field != "header")
 							{
-								if (VARIABLE.Column != mainColumn)
+								if (Cell.Column != mainColumn)
 								{
 									// Every non-main cell needs a header in its column, otherwise
 									// this lookup throws KeyNotFoundException.
-									var globUid = ColumnsHeaderGlobUid[VARIABLE.Column];
+									var globUid = ColumnsHeaderGlobUid[Cell.Column];
 
-									Aggregator.AddItem(VARIABLE.Column, 2, VARIABLE);
+									Aggregator.AddItem(Cell.Column, 2, Cell);
 								}
 								else
 								{
-									Aggregator.AddItem(VARIABLE.Column, 2, VARIABLE);
+									Aggregator.AddItem(Cell.Column, 2, Cell);
 								}
 
 							}
@@ -1066,35 +1066,35 @@ namespace EvlaVo.MethodsLib
 					Aggregator.ColumnsData = ColumnsHeaderGlobUid;
 
 				}
-				foreach (var VARIABLE in DefTableHeaders)
+				foreach (var Header in DefTableHeaders)
 				{
-					if (!(VARIABLE.Lib1 == 912 &&
-						VARIABLE.Id1 == 141))
+					if (!(Header.Lib1 == 912 &&
+						Header.Id1 == 141))
 					{
-						ColumnsHeaderGlobUid.TryAdd(VARIABLE.Column, (ulong)(VARIABLE.Id1 * 10000 + VARIABLE.Lib1));
+						ColumnsHeaderGlobUid.TryAdd(Header.Column, (ulong)(Header.Id1 * 10000 + Header.Lib1));
 					}
 					else
 					{
-						ColumnsHeaderGlobUid.TryAdd(VARIABLE.Column, 0);
+						ColumnsHeaderGlobUid.TryAdd(Header.Column, 0);
 					}
 				}
 
-				foreach (var VARIABLE in ValuesList)
+				foreach (var Cell in ValuesList)
 				{
-					if (VARIABLE.Field != "header" && !setTabData.ContainsKey((int)VARIABLE.Row) )
+					if (Cell.Field != "header" && !setTabData.ContainsKey((int)Cell.Row) )
 					{
-						switch (VARIABLE.Type)
+						switch (Cell.Type)
 						{
 							case "range":
-								if (VARIABLE.Column != mainColumn)
+								if (Cell.Column != mainColumn)
 								{
-									var globUid = ColumnsHeaderGlobUid[VARIABLE.Column];
+									var globUid = ColumnsHeaderGlobUid[Cell.Column];
 
-									Aggregator.AddItem(VARIABLE.Column, 2, VARIABLE);
+									Aggregator.AddItem(Cell.Column, 2, Cell);
 								}
 								else
 								{
-									Aggregator.AddItem(VARIABLE.Column, 2, VARIABLE);
+									Aggregator.AddItem(Cell.Column, 2, Cell);
 								}
 								break;
 							case "concept":
@@ -1123,9 +1123,9 @@ namespace EvlaVo.MethodsLib
 				Aggregator.AddItem(DefScale[0].Column, 1, DefScale[0]);
 			}
 			List<CacheTabUnit> ConverterMap = new List<CacheTabUnit>();
-			foreach (var VARIABLE in Aggregator.CacheItems)
+			foreach (var Item in Aggregator.CacheItems)
 			{
-				ConverterMap.Add(VARIABLE.Value);
+				ConverterMap.Add(Item.Value);
 			}
 
 			CacheManager.TryAddValTabsZENDARIA(id, ConverterMap);
