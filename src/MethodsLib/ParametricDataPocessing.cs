@@ -1196,12 +1196,12 @@ namespace EvlaVo.MethodsLib
 				if (tabCS != null && tabCS.Count > 0)
                 {
                     IsValtabInDb = true;
-                    var d = tabCS.FindAll(x => x.Field == "scale");
-                    if (d != null && d.Count > 0)
+                    var scale = tabCS.FindAll(x => x.Field == "scale");
+                    if (scale != null && scale.Count > 0)
 					{
-                        unit = d[0].Unit;
+                        unit = scale[0].Unit;
 						MyMessage = "";
-						Bounds= CheckBounds(d[0]);
+						Bounds= CheckBounds(scale[0]);
 					}
                     else
                     {
